@@ -53,6 +53,8 @@ namespace UnityEngine
         static bool building, inFrame, inEndOfFrame;
         static int? sceneToLoad;
         static int frameCount;
+        /// <summary>Frames of 0.02 s add up to whole seconds in spite of float rounding.</summary>
+        const double Epsilon = 1e-5;
         internal static double time, realtime;
         internal static int activeScene;
 
@@ -99,13 +101,13 @@ namespace UnityEngine
                 if (!mb.started && Alive(mb)) { mb.started = true; Call(mb, "Start"); }
             foreach (var mb in Live()) if (mb.started && Alive(mb)) Call(mb, "FixedUpdate");
             foreach (var mb in Live()) if (mb.started && Alive(mb)) Call(mb, "Update");
-            foreach (var inv in invokes.Where(i => i.at <= time).ToList())
+            foreach (var inv in invokes.Where(i => i.at <= time + Epsilon).ToList())
             {
                 invokes.Remove(inv);
                 if (inv.owner) Call(inv.owner, inv.method);
             }
             foreach (var r in routines.ToList())
-                if (!r.atEndOfFrame && frameCount > r.frame && time >= r.scaledAt && realtime >= r.realAt) Step(r);
+                if (!r.atEndOfFrame && frameCount > r.frame && time + Epsilon >= r.scaledAt && realtime + Epsilon >= r.realAt) Step(r);
             foreach (var mb in Live()) if (mb.started && Alive(mb)) Call(mb, "LateUpdate");
             inEndOfFrame = true;
             foreach (var r in routines.ToList())
