@@ -118,6 +118,7 @@ public class LevelTests : GameTest
         Host.Run(1);
         Assert.False(Find("PetrolLogo").activeSelf);
         Assert.Contains("Audio/PetrolLow", Truck.GetComponent<AudioSource>().played);
+        fuel.feul = 50;
         Host.Run(1);
         Assert.True(Find("PetrolLogo").activeSelf);
 
@@ -280,6 +281,7 @@ public class LevelTests : GameTest
     [Fact]
     public void EndDialogue_LocksOkWhileTyping_LastLineCompletesTheLevelAndTheMenuShowsIt()
     {
+        PlayerPrefs.SetInt("showConsent", 1);
         Level(1);
         Hint.EnableHintOnEnd();
         Host.Run(2);

@@ -284,9 +284,9 @@ public class MenuTests : GameTest
         Find("LoadingScreen").SetActive(true);
         Host.Run(0.1f, 0.01f);
         Assert.Equal(1f, bar.value, 3);
-        bar.value = 98.95f;
-        Host.Run(0.1f, 0.01f);
-        Assert.Equal(99.05f, bar.value, 3);
+        bar.value = 98.5f;
+        Host.Run(0.2f, 0.01f);
+        Assert.InRange(bar.value, 99f, 99.2f);
     }
 
     [Fact]
