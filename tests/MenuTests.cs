@@ -10,6 +10,15 @@ public class MenuTests : GameTest
 {
     static ConsentScript Consent => Find("Consent").GetComponent<ConsentScript>();
 
+    /// <summary>The menu as a level leaves it: the level selection open and the menu started.</summary>
+    static MainMenuController LevelSelection()
+    {
+        MainMenuController.selectionshow = true;
+        Menu();
+        Host.Frame();
+        return MenuController;
+    }
+
     [Fact]
     public void Splash_FirstLoadFadesLogoAndShowsAd_LaterLoadsGoStraightToMusic()
     {
@@ -157,10 +166,7 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("LevelsUnlocked", 3);
         PlayerPrefs.SetInt("Level2Stars", 2);
         PlayerPrefs.SetInt("Graphics", 0);
-        MainMenuController.selectionshow = true;
-        Menu();
-        Host.Frame();
-        var menu = MenuController;
+        var menu = LevelSelection();
         Assert.Equal(new[] { true, true, true, false }, menu.allLevels.Take(4).Select(l => l.GetComponent<Button>().interactable));
         var stars = menu.allLevels[1].transform.Find("FilledStars");
         Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(i => stars.GetChild(i).gameObject.activeSelf));
@@ -176,10 +182,7 @@ public class MenuTests : GameTest
     [Fact]
     public void PlayShowsLoadingThenLevelSelection_BackReturnsToMainMenu()
     {
-        MainMenuController.selectionshow = true;
-        Menu();
-        Host.Frame();
-        var menu = MenuController;
+        var menu = LevelSelection();
         menu.BackToMM();
         Host.Run(1.1f);
         Assert.True(menu.MMPanel.activeSelf);
@@ -198,10 +201,7 @@ public class MenuTests : GameTest
     [Fact]
     public void LoadLevel_StoresTheLevelAndLoadsTheLevelSceneAfter11Seconds()
     {
-        MainMenuController.selectionshow = true;
-        Menu();
-        Host.Frame();
-        MenuController.LoadLevel(4);
+        LevelSelection().LoadLevel(4);
         Assert.Equal(4, PlayerPrefs.GetInt("NUMBER"));
         Assert.False(ConsoliAds.Instance.bannerShown);
         Host.Run(10.9f);
@@ -215,10 +215,7 @@ public class MenuTests : GameTest
     [Fact]
     public void SettingsTogglesPanel_QualityButtonsStoreAndLock()
     {
-        MainMenuController.selectionshow = true;
-        Menu();
-        Host.Frame();
-        var menu = MenuController;
+        var menu = LevelSelection();
         menu.Settings();
         Assert.True(Find("Options").activeSelf);
         menu.LowQ();
@@ -235,10 +232,7 @@ public class MenuTests : GameTest
     [Fact]
     public void Links_OpenTheirAddresses_RateIsStored()
     {
-        MainMenuController.selectionshow = true;
-        Menu();
-        Host.Frame();
-        var menu = MenuController;
+        var menu = LevelSelection();
         menu.More();
         Assert.StartsWith("https://play.google.com/store/apps/dev", Application.lastURL);
         menu.Rate();
@@ -253,10 +247,7 @@ public class MenuTests : GameTest
     public void RewardUnlocksOneMoreLevelUpToTen_UnlockAllUnlocksEvery()
     {
         PlayerPrefs.SetInt("LevelsUnlocked", 9);
-        MainMenuController.selectionshow = true;
-        Menu();
-        Host.Frame();
-        var menu = MenuController;
+        var menu = LevelSelection();
         menu.RewardComplete();
         Assert.Equal(10, PlayerPrefs.GetInt("LevelsUnlocked"));
         Assert.True(menu.allLevels[9].GetComponent<Button>().interactable);

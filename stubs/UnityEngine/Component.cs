@@ -11,7 +11,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
 
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();

@@ -47,8 +47,6 @@ namespace UnityEngine
                 c.destroyed = true;
             }
         }
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
