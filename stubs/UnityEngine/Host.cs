@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop, Time, scene loading and serializer (the host engine is not
-// rebuilt). Host runs frames: pending Awake/OnEnable, Start, FixedUpdate, Update, Invokes and
-// coroutine waits, LateUpdate, end-of-frame waits, then a scene load that was asked for.
+// rebuilt). Awake and OnEnable run when an object is built, added or activated; a frame runs Start,
+// FixedUpdate, Update, Invokes and coroutine waits, LateUpdate, end-of-frame waits, then a scene
+// load that was asked for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
