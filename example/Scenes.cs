@@ -149,7 +149,7 @@ public static class Scenes
         Make("Text", endHint).AddComponent<Text>();
         var okButton = Make("OkButton", endHint);
         okButton.AddComponent<Image>();
-        okButton.AddComponent<Button>();
+        okButton.AddComponent<Button>().interactable = false;
         endHint.AddComponent<TweenPosition>().to = new Vector3(0, 300, 0);
         endHint.AddComponent<HintTextScript>();
 

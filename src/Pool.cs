@@ -16,8 +16,8 @@ public class Pool:MonoBehaviour {
 	}
 
 	/// <summary>
-	/// CreatePool must run first. Returns the first inactive object, now active. A destroyed slot
-	/// is rebuilt inactive but not returned in that pass. Returns null when all objects are active.
+	/// CreatePool must run first. Returns the first inactive object, now active.
+	/// Returns null when all objects are active.
 	/// </summary>
 	public GameObject GetObject(){
 
@@ -28,7 +28,7 @@ public class Pool:MonoBehaviour {
 				ObjectPool[i] = Instantiate(ObjectToPool);
 				ObjectPool[i].SetActive(false);
 			}
-			else if(ObjectPool[i].activeSelf == false)
+			if(ObjectPool[i].activeSelf == false)
 			{
 				ObjectPool[i].SetActive(true);
 				return ObjectPool[i];

@@ -19,6 +19,12 @@ public class LevelTests : GameTest
         Enter(Find(point), Truck);
     }
 
+    /// <summary>A tap on the end dialogue's OK, which the host's event system lets through only while it is interactable.</summary>
+    static void TapOk()
+    {
+        if (Find("OkButton").GetComponent<Button>().interactable) Hint.BtnOkClicked();
+    }
+
     [Fact]
     public void Brief_TypesTheLevelsLineWithButtonsLocked_NextTypesTheFollowingEntries()
     {
@@ -284,18 +290,21 @@ public class LevelTests : GameTest
         PlayerPrefs.SetInt("showConsent", 1);
         Level(1);
         Hint.EnableHintOnEnd();
+        Host.Run(0.3f);
+        TapOk();
         Host.Run(2);
+        Assert.Equal("Hi there! Your mission is to provide transport to the school kids.", Line);
         var ok = Find("OkButton").GetComponent<Button>();
-        Hint.BtnOkClicked();
+        TapOk();
         Assert.False(ok.interactable);
         Assert.Equal("BtnNext", ok.image.sprite.name);
         Host.Run(2);
         Assert.Equal("Drive smoothly in the neighborhood.", Line);
         Assert.True(ok.interactable);
-        Hint.BtnOkClicked();
+        TapOk();
         Assert.Equal("BtnDone", ok.image.sprite.name);
         Host.Run(2);
-        Hint.BtnOkClicked();
+        TapOk();
         Assert.Equal(3, PlayerPrefs.GetInt("Level1Stars"));
         Assert.Equal(2, PlayerPrefs.GetInt("LevelsUnlocked"));
         Assert.Equal("Level 1 complete!", UI.topHintText.text);

@@ -312,7 +312,7 @@ public class PartsTests : GameTest
     }
 
     [Fact]
-    public void Pool_HandsOutInactiveCopies_NullWhenAllAreOut_RebuildsADestroyedSlot()
+    public void Pool_HandsOutInactiveCopies_NullWhenAllAreOut_HandsOutARebuiltSlotAtOnce()
     {
         var coin = Scenes.Make("Coin");
         Scenes.Make("Sparkle", coin);
@@ -326,9 +326,9 @@ public class PartsTests : GameTest
         Assert.NotSame(first, second);
         Assert.True(pool.GetObject() == null);
         Object.Destroy(first);
-        Assert.True(pool.GetObject() == null);
         var rebuilt = pool.GetObject();
         Assert.True(rebuilt.activeSelf);
         Assert.NotSame(first, rebuilt);
+        Assert.True(pool.GetObject() == null);
     }
 }
