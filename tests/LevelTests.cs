@@ -333,9 +333,9 @@ public class LevelTests : GameTest
         Host.Run(11);
         Assert.Equal(first, Line);
         Assert.True(Find("RadarFinal").activeSelf);
-        Hint.BtnOkClicked();
+        TapOk();
         Host.Run(2);
-        Hint.BtnOkClicked();
+        TapOk();
         Assert.Equal(Truck.transform, Camera.target);
         Assert.Equal(8f, Camera.distance);
         Assert.False(Truck.GetComponent<Rigidbody>().isKinematic);
@@ -344,9 +344,9 @@ public class LevelTests : GameTest
         Drive("FinalPoint");
         Host.Run(5.5f);
         Assert.Equal(third, Line);
-        Hint.BtnOkClicked();
+        TapOk();
         Host.Run(3);
-        Hint.BtnOkClicked();
+        TapOk();
         Assert.Equal(3, PlayerPrefs.GetInt("Level" + level + "Stars"));
         Assert.Equal(level + 1, PlayerPrefs.GetInt("LevelsUnlocked"));
     }
