@@ -113,7 +113,7 @@ public class MainMenuController : MonoBehaviour
     IEnumerator CallAdLoadingScene1()
     {
         yield return new WaitForSeconds(1f);
-        if (PlayerPrefs.GetInt("ShowAds", 0) == 0)
+        if (PlayerPrefs.GetInt("ShowAds", 0) == 0 && ConsoliAds.Instance)
         {
             ConsoliAds.Instance.ShowInterstitial(1);
         }

@@ -8,13 +8,15 @@ using UnityEngine;
 public class RefillFeul : MonoBehaviour
 {
     private UIController uicontroller;
+    private bool isFilling;
 
     private void OnTriggerEnter(Collider coll)
     {
         Debug.Log("Collison");
-        // Only trucks below 100 fuel start a refill; the truck root must carry CustomFeulScript.
-        if (coll.CompareTag("OilTruck") && coll.gameObject.transform.root.GetComponent<CustomFeulScript>().feul < 100f)
+        // Only trucks below 100 fuel start a refill, one at a time; the truck root must carry CustomFeulScript.
+        if (!isFilling && coll.CompareTag("OilTruck") && coll.gameObject.transform.root.GetComponent<CustomFeulScript>().feul < 100f)
         {
+            isFilling = true;
             Debug.Log("Sahi collison detected");
             StartCoroutine(FillFeul(coll.gameObject.transform.root.gameObject));
         }
@@ -84,7 +86,7 @@ public class RefillFeul : MonoBehaviour
             uicontroller.fuelToview.GetComponent<TweenPosition>().PlayReverse();
             uicontroller.fuelToview.GetComponent<TweenScale>().PlayReverse();
             // Hides the slider and restores the in-game UI only once the scale tween finishes.
-            uicontroller.fuelToview.GetComponent<TweenScale>().AddOnFinished(AfterAnimationCompleted);
+            EventDelegate.Add(uicontroller.fuelToview.GetComponent<TweenScale>().onFinished, AfterAnimationCompleted, true);
             if (uicontroller.levelNumber == 7)
             {
                 uicontroller.EnableTopHint("Great! Follow the map to manager Waiting for you.");
@@ -95,6 +97,7 @@ public class RefillFeul : MonoBehaviour
 
     void AfterAnimationCompleted()
     {
+        isFilling = false;
         uicontroller.fuelToview.SetActive(false);
         uicontroller.InGameUI.SetActive(true);
     }

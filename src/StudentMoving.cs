@@ -70,7 +70,7 @@ public class StudentMoving : MonoBehaviour
 							GM.Truck.transform.Find("School_Bus3").transform.Find("Door1").GetComponent<TweenPosition>().PlayReverse();
 							GM.Truck.transform.Find("School_Bus3").transform.Find("Door2").GetComponent<TweenPosition>().PlayReverse();
 							print("********** HEREH *******"+isStudentToSchool+ "school"+ isStudentMoving + "moving");
-							GM.Truck.transform.Find("School_Bus3").transform.Find("Door2").GetComponent<TweenPosition>().AddOnFinished(new EventDelegate.Callback(ResetCamValues));
+							EventDelegate.Add(GM.Truck.transform.Find("School_Bus3").transform.Find("Door2").GetComponent<TweenPosition>().onFinished, ResetCamValues, true);
 						}
 
 						// Ends this step so the school branch is not checked after boarding.

@@ -55,7 +55,7 @@ public class loading : MonoBehaviour
 
 
         // An unset key reads as 0, so ads show until a nonzero value is stored.
-        if (PlayerPrefs.GetInt("ShowAds", 0) == 0)
+        if (PlayerPrefs.GetInt("ShowAds", 0) == 0 && ConsoliAds.Instance)
         {
             ConsoliAds.Instance.ShowInterstitial(0);
         }

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's tweens (TweenPosition, TweenRotation, TweenScale) and EventDelegate: a small
 // working replacement written from the scripts' calls. A play runs the tween from its current point
 // towards "to" (forward) or "from" (reverse) over duration seconds in Update; when a play reaches
-// its end, the callbacks given to AddOnFinished run.
+// its end, the callbacks in onFinished run, and the one-shot ones are dropped.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,23 +9,42 @@ using UnityEngine;
 public class EventDelegate
 {
     public delegate void Callback();
+
+    readonly Callback callback;
+    readonly bool oneShot;
+
+    EventDelegate(Callback callback, bool oneShot)
+    {
+        this.callback = callback;
+        this.oneShot = oneShot;
+    }
+
+    /// <summary>Adds the callback to the list, once; a one-shot callback is dropped after it runs.</summary>
+    public static void Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    {
+        if (!list.Exists(d => d.callback == callback)) list.Add(new EventDelegate(callback, oneShot));
+    }
+
+    /// <summary>Runs each callback in the list, dropping the one-shot ones.</summary>
+    public static void Execute(List<EventDelegate> list)
+    {
+        foreach (var d in list.ToArray())
+        {
+            if (d.oneShot) list.Remove(d);
+            d.callback();
+        }
+    }
 }
 
 public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1f;
+    public readonly List<EventDelegate> onFinished = new List<EventDelegate>();
     float factor;
     int direction;
-    readonly List<EventDelegate.Callback> onFinished = new List<EventDelegate.Callback>();
 
     public void PlayForward() => direction = 1;
     public void PlayReverse() => direction = -1;
-
-    /// <summary>Adds a callback for the end of every later play; the same callback is kept once.</summary>
-    public void AddOnFinished(EventDelegate.Callback callback)
-    {
-        if (!onFinished.Contains(callback)) onFinished.Add(callback);
-    }
 
     void Update()
     {
@@ -35,7 +54,7 @@ public abstract class UITweener : MonoBehaviour
         Apply(factor);
         if (factor != end) return;
         direction = 0;
-        foreach (var callback in onFinished.ToArray()) callback();
+        EventDelegate.Execute(onFinished);
     }
 
     protected abstract void Apply(float f);

@@ -146,6 +146,7 @@ public class LevelTests : GameTest
         Assert.Equal(0f, body.drag);
         fuel.feul = 50;
         Drive("FuelStation");
+        Drive("FuelStation"); // a second tagged collider of the truck: still one refill
         Assert.Equal(3f, body.drag);
         Assert.Contains("Audio/LiquidFlowing", Find("GameManager").GetComponent<AudioSource>().played);
         Host.Run(1.6f);
@@ -192,6 +193,7 @@ public class LevelTests : GameTest
     public void Students_BoardAtAStopThroughBusPositions_LastClosesDoorsAndTheTruckDrivesOn()
     {
         Level(2);
+        var next = Object.Instantiate(Find("EndPointLevel2")).transform.Find("Stop").gameObject; // a further stop, with its own students
         Drive("Stop");
         Host.Run(3.1f);
         Assert.Equal("level2RefCamObject", Camera.target.name);
@@ -212,6 +214,14 @@ public class LevelTests : GameTest
         Assert.False(Truck.GetComponent<Rigidbody>().isKinematic);
         Assert.Equal(100f, Find("Engine").GetComponent<GasMotor>().power);
         Assert.True(Find("AllGameUI").activeSelf);
+
+        // At the next stop the doors open for its students; the truck waits for its last one.
+        Truck.transform.position = next.transform.position;
+        Enter(next, Truck);
+        Host.Run(7.5f);
+        Assert.True(Truck.GetComponent<Rigidbody>().isKinematic);
+        Host.Run(7.1f);
+        Assert.False(Truck.GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]
