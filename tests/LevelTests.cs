@@ -13,10 +13,12 @@ public class LevelTests : GameTest
     static HintTextScript Hint => Find("EndHintUI").GetComponent<HintTextScript>();
 
     /// <summary>The truck drives into an end point or zone, as the physics engine reports it.</summary>
-    static void Drive(string point)
+    static void Drive(string point) => Drive(Find(point));
+
+    static void Drive(GameObject point)
     {
-        Truck.transform.position = Find(point).transform.position;
-        Enter(Find(point), Truck);
+        Truck.transform.position = point.transform.position;
+        Enter(point, Truck);
     }
 
     /// <summary>A tap on the end dialogue's OK, which the host's event system lets through only while it is interactable.</summary>
@@ -216,8 +218,7 @@ public class LevelTests : GameTest
         Assert.True(Find("AllGameUI").activeSelf);
 
         // At the next stop the doors open for its students; the truck waits for its last one.
-        Truck.transform.position = next.transform.position;
-        Enter(next, Truck);
+        Drive(next);
         Host.Run(7.5f);
         Assert.True(Truck.GetComponent<Rigidbody>().isKinematic);
         Host.Run(7.1f);
