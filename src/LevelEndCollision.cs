@@ -43,7 +43,7 @@ public class LevelEndCollision : MonoBehaviour
             gameManager.currentLevelEndCollider = this.gameObject;
 
             (this.GetComponent("Halo") as Behaviour).enabled = false;
-            ((MeshRenderer)this.transform.Find("Cylinder").GetComponent<MeshRenderer>()).enabled = false;
+            this.transform.Find("Cylinder").GetComponent<MeshRenderer>().enabled = false;
         }
     }
 
@@ -60,7 +60,7 @@ public class LevelEndCollision : MonoBehaviour
         {
             if(child.name.Contains("Student"))
             {
-                yield return new WaitForSeconds(Random.Range(float.Parse((0.1).ToString()), float.Parse((0.6).ToString())));
+                yield return new WaitForSeconds(Random.Range(0.1f, 0.6f));
                 child.GetComponent<Animator>().SetFloat("Forward", 0.5f);
                 child.GetComponent<CapsuleCollider>().enabled = false;
             }
@@ -82,7 +82,7 @@ public class LevelEndCollision : MonoBehaviour
             {
                 if (child.name.Contains("Student"))
                 {
-                    yield return new WaitForSeconds(Random.Range(float.Parse((0.1).ToString()), float.Parse((2).ToString())));
+                    yield return new WaitForSeconds(Random.Range(0.1f, 2f));
                     child.GetComponent<Animator>().SetFloat("Forward", 0.4f);
                     child.GetComponent<CapsuleCollider>().enabled = false;
                     child.LookAt(gameManager.Truck.transform);
@@ -104,7 +104,7 @@ public class LevelEndCollision : MonoBehaviour
     /// </summary>
     IEnumerator ChkPoistionReached(GameObject studentPAram, GameObject destinationToReach)
     {
-        yield return new WaitForSeconds((float)0.1);
+        yield return new WaitForSeconds(0.1f);
         if (Vector3.Distance(studentPAram.transform.position, destinationToReach.transform.position) < 2)
         {
             // On level 10 at a point not named "Stop", the walker just halts when it arrives.
@@ -221,7 +221,7 @@ public class LevelEndCollision : MonoBehaviour
             }
 
             // Driving resumes after a fixed 9.5 s, whether or not the walkers have arrived.
-            StartCoroutine(ResumeBusAgain((float)9.5));
+            StartCoroutine(ResumeBusAgain(9.5f));
         }
         else
         {
@@ -278,7 +278,7 @@ public class LevelEndCollision : MonoBehaviour
 
                 if (uicontroller.levelNumber == 10)
                 {
-                    this.transform.parent.Find("doctor").GetComponent<Animator>().SetFloat("Forward", (float)1.1);
+                    this.transform.parent.Find("doctor").GetComponent<Animator>().SetFloat("Forward", 1.1f);
                     this.transform.parent.Find("doctor").LookAt(gameManager.Truck.transform);
                     StartCoroutine(ChkPoistionReached(this.transform.parent.Find("doctor").gameObject, gameManager.Truck.gameObject));
                 }
@@ -316,7 +316,7 @@ public class LevelEndCollision : MonoBehaviour
             child.transform.position = gameManager.Truck.transform.Find("School_Bus3").transform.Find("BusPos2").transform.position;
             if (child.name.Contains("Student"))
             {
-                yield return new WaitForSeconds(Random.Range(float.Parse((0.1).ToString()), float.Parse((2).ToString())));
+                yield return new WaitForSeconds(Random.Range(0.1f, 2f));
                 child.GetComponent<Animator>().SetFloat("Forward", 0.5f);
                 if (child.GetComponent<CapsuleCollider>())
                 {

@@ -10,7 +10,7 @@ public class Pool:MonoBehaviour {
 		this.ObjectToPool = ObjectToPool;
 
 		for(int i=0;i<ObjectPool.Length;i++){
-			ObjectPool[i] = (GameObject)Instantiate(ObjectToPool);
+			ObjectPool[i] = Instantiate(ObjectToPool);
 			ObjectPool[i].SetActive(false);
 		}
 	}
