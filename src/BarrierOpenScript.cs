@@ -21,26 +21,26 @@ public class BarrierOpenScript : MonoBehaviour
 			}
 			else
 			{    
-				foreach (GameObject gameObject in barriers)
+				foreach (GameObject barrier in barriers)
 				{
-					if (gameObject.GetComponent<TweenRotation>())
+					if (barrier.GetComponent<TweenRotation>())
 					{
-						gameObject.GetComponent<TweenRotation>().PlayForward();
+						barrier.GetComponent<TweenRotation>().PlayForward();
 					}
                     // Each barrier gets its own reset coroutine, so arms close independently after
                     // a random 4 to 8 seconds.
-                    StartCoroutine(BarrierReset(gameObject));
+                    StartCoroutine(BarrierReset(barrier));
 				}
 			}
 		}
     }
     
-    private IEnumerator BarrierReset(GameObject barrierParam)
+    private IEnumerator BarrierReset(GameObject barrier)
     {
         yield return new WaitForSeconds(Random.Range(4f, 8f));
-        if (barrierParam.GetComponent<TweenRotation>())
+        if (barrier.GetComponent<TweenRotation>())
         {
-            barrierParam.GetComponent<TweenRotation>().PlayReverse();
+            barrier.GetComponent<TweenRotation>().PlayReverse();
         }
     }
 	

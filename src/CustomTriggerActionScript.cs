@@ -52,7 +52,7 @@ public class CustomTriggerActionScript : MonoBehaviour
     /// <summary>
     /// Level N uses the inspector array levelTextN. Other levels leave PointText unassigned.
     /// </summary>
-    void SetMissionBirefTexts()
+    void SetMissionBriefTexts()
     {
         switch(uicontroller.levelNumber)
         {
@@ -96,7 +96,7 @@ public class CustomTriggerActionScript : MonoBehaviour
 
         // Replaces any controller assigned in the inspector.
         uicontroller = GameObject.Find("UIController").GetComponent<UIController>();
-        SetMissionBirefTexts();
+        SetMissionBriefTexts();
 
     }
 

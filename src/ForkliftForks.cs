@@ -163,7 +163,7 @@ public class ForkliftForks : MonoBehaviour
 
         // Forks move symmetrically: value 0 gives left -0.18 and right 0.42, value 1 gives left
         // -0.50 and right 0.74.
-        var newLeftWitdh = horizontalScroll.value * -0.32f - 0.18f;
+        var newLeftWidth = horizontalScroll.value * -0.32f - 0.18f;
         var newRightWidth = horizontalScroll.value * 0.32f + 0.42f;
 
         // Direction is chosen from the right fork only; the left fork simply mirrors its steps, so

@@ -51,7 +51,7 @@ public class LevelEndCollision : MonoBehaviour
     {
         yield return new WaitForSeconds(timeDelay);
 
-        Level2EndScene();
+        PlayEndScene();
     }
 
     IEnumerator StudentsInBusAnimation()
@@ -102,15 +102,15 @@ public class LevelEndCollision : MonoBehaviour
     /// Checks every 0.1 s and restarts itself until the walker is within 2 units of the
     /// destination. There is no time limit if it never gets there.
     /// </summary>
-    IEnumerator ChkPoistionReached(GameObject studentPAram, GameObject destinationToReach)
+    IEnumerator CheckPositionReached(GameObject walker, GameObject destinationToReach)
     {
         yield return new WaitForSeconds(0.1f);
-        if (Vector3.Distance(studentPAram.transform.position, destinationToReach.transform.position) < 2)
+        if (Vector3.Distance(walker.transform.position, destinationToReach.transform.position) < 2)
         {
             // On level 10 at a point not named "Stop", the walker just halts when it arrives.
             if ((uicontroller.levelNumber == 10 && !this.transform.name.Contains("Stop")))
             {
-                studentPAram.GetComponent<Animator>().SetFloat("Forward", 0);
+                walker.GetComponent<Animator>().SetFloat("Forward", 0);
                 yield break;
             }
 
@@ -118,16 +118,16 @@ public class LevelEndCollision : MonoBehaviour
             // as a vehicle child, halts and stays visible.
             if (destinationToReach != gameManager.Truck)
             {
-                studentPAram.GetComponent<Animator>().SetFloat("Forward", 0);
+                walker.GetComponent<Animator>().SetFloat("Forward", 0);
             }
             else
             {
-                studentPAram.SetActive(false);
+                walker.SetActive(false);
             }
         }
         else
         {
-            StartCoroutine(ChkPoistionReached(studentPAram, destinationToReach));
+            StartCoroutine(CheckPositionReached(walker, destinationToReach));
         }
 
     }
@@ -136,7 +136,7 @@ public class LevelEndCollision : MonoBehaviour
     /// "Stop" points play a pickup scene and resume driving after 9.5 s. Other points are final:
     /// the camera moves, the end hint shows and the vehicle is not restarted here.
     /// </summary>
-    void Level2EndScene()
+    void PlayEndScene()
     {
         uicontroller.InGameUI.SetActive(false); // Disable in game UI .
 
@@ -169,7 +169,7 @@ public class LevelEndCollision : MonoBehaviour
                             this.transform.parent.Find("Worker").GetComponent<Animator>().SetFloat("Forward", 0.5f);
                             this.transform.parent.Find("Worker").LookAt(gameManager.Truck.transform);
 
-                            StartCoroutine(ChkPoistionReached(this.transform.parent.Find("Worker").gameObject, gameManager.Truck.gameObject));
+                            StartCoroutine(CheckPositionReached(this.transform.parent.Find("Worker").gameObject, gameManager.Truck.gameObject));
 
                         }
                     }
@@ -202,7 +202,7 @@ public class LevelEndCollision : MonoBehaviour
 
                     // The target is the vehicle's first child, not the vehicle, so the parent
                     // stops beside it instead of being hidden.
-                    StartCoroutine(ChkPoistionReached(this.transform.parent.Find("Parents").GetChild(0).gameObject, gameManager.Truck.transform.GetChild(0).gameObject));
+                    StartCoroutine(CheckPositionReached(this.transform.parent.Find("Parents").GetChild(0).gameObject, gameManager.Truck.transform.GetChild(0).gameObject));
                     uicontroller.EnableTopHint("Collect package from parents!");
                 }
                 else if (uicontroller.levelNumber == 10)
@@ -211,7 +211,7 @@ public class LevelEndCollision : MonoBehaviour
                     this.transform.parent.Find("Worker").GetComponent<Animator>().SetFloat("Forward", 0.5f);
                     this.transform.parent.Find("Worker").LookAt(gameManager.Truck.transform);
 
-                    StartCoroutine(ChkPoistionReached(this.transform.parent.Find("Worker").gameObject, gameManager.Truck));
+                    StartCoroutine(CheckPositionReached(this.transform.parent.Find("Worker").gameObject, gameManager.Truck));
                 }
                 else
                 {
@@ -272,7 +272,7 @@ public class LevelEndCollision : MonoBehaviour
                     this.transform.parent.Find("BossMain").GetComponent<Animator>().SetFloat("Forward", 0.5f);
                     this.transform.parent.Find("BossMain").LookAt(gameManager.Truck.transform);
 
-                    StartCoroutine(ChkPoistionReached(this.transform.parent.Find("BossMain").gameObject, gameManager.Truck.transform.GetChild(0).gameObject));
+                    StartCoroutine(CheckPositionReached(this.transform.parent.Find("BossMain").gameObject, gameManager.Truck.transform.GetChild(0).gameObject));
                 }
 
 
@@ -280,7 +280,7 @@ public class LevelEndCollision : MonoBehaviour
                 {
                     this.transform.parent.Find("doctor").GetComponent<Animator>().SetFloat("Forward", 1.1f);
                     this.transform.parent.Find("doctor").LookAt(gameManager.Truck.transform);
-                    StartCoroutine(ChkPoistionReached(this.transform.parent.Find("doctor").gameObject, gameManager.Truck.gameObject));
+                    StartCoroutine(CheckPositionReached(this.transform.parent.Find("doctor").gameObject, gameManager.Truck.gameObject));
                 }
 
 

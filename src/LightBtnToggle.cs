@@ -7,7 +7,7 @@ public class LightBtnToggle : MonoBehaviour
     /// <summary>
     /// This starts false, so the first click turns the headlights off.
     /// </summary>
-    bool flapgParam;
+    bool lightsOff;
 
     // Start is called before the first frame update
     void Start()
@@ -20,8 +20,8 @@ public class LightBtnToggle : MonoBehaviour
     /// </summary>
     public void BtnLightClick()
     {
-        flapgParam = !flapgParam;
-        if (flapgParam)
+        lightsOff = !lightsOff;
+        if (lightsOff)
         {
             this.GetComponent<UnityEngine.UI.Button>().image.sprite = ImagesToggle[0];
 

@@ -7,13 +7,13 @@ public class MakeLogsPickable : MonoBehaviour
     /// </summary>
     public void MakeLogPickable()
     {
-        foreach (var VARIABLE in GetComponents<BoxCollider>())
+        foreach (var boxCollider in GetComponents<BoxCollider>())
         {
-            VARIABLE.enabled = true;
+            boxCollider.enabled = true;
         }
-        foreach (var VARIABLE in GetComponents<SphereCollider>())
+        foreach (var sphereCollider in GetComponents<SphereCollider>())
         {
-            VARIABLE.enabled = false;
+            sphereCollider.enabled = false;
         }
     }
     
@@ -25,9 +25,9 @@ public class MakeLogsPickable : MonoBehaviour
         {
             boxColliders[i].enabled = false;
         }
-        foreach (var VARIABLE in GetComponents<SphereCollider>())
+        foreach (var sphereCollider in GetComponents<SphereCollider>())
         {
-            VARIABLE.enabled = true;
+            sphereCollider.enabled = true;
         }
 
         

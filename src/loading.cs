@@ -25,7 +25,7 @@ public class loading : MonoBehaviour
 
         if (!MainMenuController.selectionshow)
         {
-            StartCoroutine(st());
+            StartCoroutine(ShowMainMenu());
 
             StartCoroutine(loadad());
         }
@@ -61,7 +61,7 @@ public class loading : MonoBehaviour
         }
     }
 
-    IEnumerator st()
+    IEnumerator ShowMainMenu()
     {
         Debug.Log(mIsFirstTime);
         // The first run reaches the menu after 5+1+4+2 = 12 s, later runs after 2 s.
