@@ -5,10 +5,6 @@ public class BarrierOpenScript : MonoBehaviour
 {
 	public GameObject[] barriers;
 	
-	public BarrierOpenScript()
-	{
-	}
-	
 	private void OnTriggerEnter(Collider col)
 	{
 		if (col.tag == "OilTruck")

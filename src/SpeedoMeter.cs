@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class SpeedoMeter : MonoBehaviour
 {
-    SpeedoMeter meter;
     float ang;
   
     private float minAngle = 96.6f;
@@ -16,7 +15,6 @@ public class SpeedoMeter : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        meter = this;
     }
 
     public void ShowSpeed(float speed, float min, float max)
@@ -24,6 +22,6 @@ public class SpeedoMeter : MonoBehaviour
         // InverseLerp clamps, so speeds outside min..max pin the needle at its end stop; e.g.
         // halfway gives about 0.35 degrees.
         ang = Mathf.Lerp(minAngle, maxAngle, Mathf.InverseLerp(min, max, speed));
-        meter.transform.eulerAngles = new Vector3(0, 0, ang);
+        transform.eulerAngles = new Vector3(0, 0, ang);
     }
 }
