@@ -31,7 +31,7 @@ public class StudentMoving : MonoBehaviour
 			
 			// Moves at 1 unit per second. Inside FixedUpdate this is about 0.02 per step at 50 Hz,
 			// well under the 0.5 arrival radius.
-			transform.position = Vector3.MoveTowards (transform.position, moveToObject.position, Time.deltaTime / 1);
+			transform.position = Vector3.MoveTowards (transform.position, moveToObject.position, Time.deltaTime);
 			transform.LookAt (moveToObject);
 			if (isStudentMoving)
 			{
